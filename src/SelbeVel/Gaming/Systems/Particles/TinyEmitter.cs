@@ -1107,7 +1107,7 @@ namespace SelbeVel.Gaming.Systems.Particles
         /// <param name="aPos">Initial position.</param>
         /// <param name="aDepth">The wanted depth.</param>
         /// <param name="aPhysicRoom">An optional physic room.</param>
-        public TinyEmitter(Desc aDesc, Vector3D aPos, int aDepth, ISolidableAtPoint aPhysicRoom)
+        public TinyEmitter(Desc aDesc, Vector3D aPos, int aDepth = 0, ISolidableAtPoint aPhysicRoom = null)
         {
             mDesc = aDesc;
             // The emitter's own life step is 1 / LifeTime, so LifeTime 3 gives a step of about
@@ -1490,8 +1490,8 @@ namespace SelbeVel.Gaming.Systems.Particles
         /// <param name="aBlendMode">The wanted blending mode.</param>
         /// <param name="aPerspective">A perspective function.</param>
         public void Draw(Painter aPainter, Coord2D aPosition, Vector2D aScale,
-            float aRotation, Color aTintColor, float aAlpha, BLEND_MODE? aBlendMode,
-            Perspective.Function aPerspective)
+            float aRotation, Color aTintColor = default(Color), float aAlpha = 1, BLEND_MODE? aBlendMode = null,
+            Perspective.Function aPerspective = null)
         {
             if (mEnd)
                 return;

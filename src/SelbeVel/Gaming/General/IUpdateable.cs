@@ -1,0 +1,7 @@
+namespace SelbeVel.Gaming.General
+{
+    public interface IUpdateable
+    {
+        void Update(float aDelta);
+    }
+}
