@@ -26,8 +26,7 @@ namespace SelbeVel.General
 
         private static byte Blend(byte aFrom, byte aTo, float aValue)
         {
-            float value = aFrom + (aTo - aFrom) * aValue;
-            return (byte)(value < 0 ? 0 : value > 255 ? 255 : value);
+            return (byte)System.Math.Round(System.Math.Clamp(aFrom + (aTo - aFrom) * aValue, 0, 255));
         }
     }
 }
