@@ -1,0 +1,6 @@
+namespace SelbeVel.Graphics.Animation
+{
+    public class CharAnimation : Animation<CharFrame>
+    {
+    }
+}
