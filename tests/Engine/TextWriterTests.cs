@@ -34,11 +34,8 @@ namespace Tests.Engine
             CountingSound typeSound = new CountingSound();
             CountingSound eraseSound = new CountingSound();
             TextWriter writer = new TextWriter(false, 0, typeSound, eraseSound);
-
             Assert.Equal("ac", Type(writer, "ab\b\u001bc\r\n\t").Texts[0].Text);
-            Assert.Equal(3, typeSound.Count);
-            Assert.Equal(1, eraseSound.Count);
-
+            Assert.Equal((3, 1), (typeSound.Count, eraseSound.Count));
             Assert.Equal("", Type(writer, "\b\b\b").Texts[0].Text);
             Assert.Equal(3, eraseSound.Count);
         }
@@ -46,8 +43,7 @@ namespace Tests.Engine
         [Fact]
         public void MultilineKeepsEnterAndTheMaximumLengthStopsTyping()
         {
-            TextWriter writer = new TextWriter(true, 4, null, null);
-            Assert.Equal("a\nbc", Type(writer, "a\rbcdef").Texts[0].Text);
+            Assert.Equal("a\nbc", Type(new TextWriter(true, 4, null, null), "a\rbcdef").Texts[0].Text);
         }
 
         [Fact]
@@ -55,12 +51,10 @@ namespace Tests.Engine
         {
             TextWriter writer = new TextWriter(false, 0, null, null);
             RecordingPainter g = Type(writer, "abcdefg", 3);
-            Assert.Equal("abc\ndef\ng", g.Texts[0].Text);
-            Assert.Equal(("_", new Vector2D(8 + 6, 16 + 2 * 12)), g.Texts[1]);
-
+            Assert.Equal(("abc\ndef\ng", "_"), (g.Texts[0].Text, g.Texts[1].Text));
+            Assert.Equal(new Vector2D(8 + 6, 16 + 2 * 12), g.Texts[1].Pos);
             writer.Clear();
-            g = Type(writer, "abc", 3);
-            Assert.Equal(("_", new Vector2D(8, 16 + 12)), g.Texts[1]);
+            Assert.Equal(new Vector2D(8, 16 + 12), Type(writer, "abc", 3).Texts[1].Pos);
         }
     }
 }
