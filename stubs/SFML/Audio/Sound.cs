@@ -1,0 +1,93 @@
+// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+using System;
+using System.Runtime.InteropServices;
+using SFML.System;
+
+namespace SFML.Audio
+{
+    /// <summary>
+    /// An sfSound: one playing of a sound buffer at a time.
+    /// </summary>
+    public class Sound : IDisposable
+    {
+        private const string LIB = "libcsfml-audio.so.2.5";
+
+        private IntPtr mHandle;
+
+        public Sound(SoundBuffer aBuffer)
+        {
+            mHandle = sfSound_create();
+            sfSound_setBuffer(mHandle, aBuffer.Handle);
+        }
+
+        /// <summary>
+        /// From 0 to 100.
+        /// </summary>
+        public float Volume
+        {
+            set { sfSound_setVolume(mHandle, value); }
+        }
+
+        /// <summary>
+        /// 1 for the sound as it is; 2 an octave higher and twice as fast.
+        /// </summary>
+        public float Pitch
+        {
+            set { sfSound_setPitch(mHandle, value); }
+        }
+
+        public Vector3f Position
+        {
+            set { sfSound_setPosition(mHandle, value); }
+        }
+
+        /// <summary>
+        /// Whether Position is relative to the listener rather than in the world.
+        /// </summary>
+        public bool RelativeToListener
+        {
+            set { sfSound_setRelativeToListener(mHandle, value ? 1 : 0); }
+        }
+
+        /// <summary>
+        /// Plays from the start, or goes on if paused.
+        /// </summary>
+        public void Play()
+        {
+            sfSound_play(mHandle);
+        }
+
+        public void Dispose()
+        {
+            if (mHandle != IntPtr.Zero)
+            {
+                sfSound_destroy(mHandle);
+                mHandle = IntPtr.Zero;
+            }
+        }
+
+        [DllImport(LIB)]
+        private static extern IntPtr sfSound_create();
+
+        [DllImport(LIB)]
+        private static extern void sfSound_destroy(IntPtr aSound);
+
+        [DllImport(LIB)]
+        private static extern void sfSound_setBuffer(IntPtr aSound, IntPtr aBuffer);
+
+        [DllImport(LIB)]
+        private static extern void sfSound_setVolume(IntPtr aSound, float aVolume);
+
+        [DllImport(LIB)]
+        private static extern void sfSound_setPitch(IntPtr aSound, float aPitch);
+
+        [DllImport(LIB)]
+        private static extern void sfSound_setPosition(IntPtr aSound, Vector3f aPosition);
+
+        [DllImport(LIB)]
+        private static extern void sfSound_setRelativeToListener(IntPtr aSound, int aRelative);
+
+        [DllImport(LIB)]
+        private static extern void sfSound_play(IntPtr aSound);
+    }
+}

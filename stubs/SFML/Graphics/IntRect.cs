@@ -1,0 +1,25 @@
+// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+using System.Runtime.InteropServices;
+
+namespace SFML.Graphics
+{
+    /// <summary>
+    /// sfIntRect.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct IntRect
+    {
+        public int Left;
+        public int Top;
+        public int Width;
+        public int Height;
+
+        public IntRect(int aLeft, int aTop, int aWidth, int aHeight)
+        {
+            Left = aLeft;
+            Top = aTop;
+            Width = aWidth;
+            Height = aHeight;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+namespace SFML.Graphics
+{
+    /// <summary>
+    /// sfPrimitiveType; only the kind drawn here, with its C value.
+    /// </summary>
+    public enum PrimitiveType
+    {
+        TriangleFan = 5
+    }
+}

@@ -1,0 +1,28 @@
+// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+using System;
+using System.Runtime.InteropServices;
+
+namespace SFML.Graphics
+{
+    /// <summary>
+    /// sfRenderStates: a blend mode with the identity transform, no texture and no shader.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct RenderStates
+    {
+        private BlendMode mBlendMode;
+        // sfTransform: a 3x3 matrix, row by row.
+        private float mA00, mA01, mA02, mA10, mA11, mA12, mA20, mA21, mA22;
+        private IntPtr mTexture;
+        private IntPtr mShader;
+
+        public RenderStates(BlendMode aBlendMode)
+        {
+            this = default;
+            mBlendMode = aBlendMode;
+            mA00 = 1;
+            mA11 = 1;
+            mA22 = 1;
+        }
+    }
+}

@@ -1,0 +1,112 @@
+// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+using System;
+using System.Runtime.InteropServices;
+using SFML.Window;
+
+namespace SFML.Graphics
+{
+    /// <summary>
+    /// An sfRenderWindow: a window of a fixed size with a title bar and a close button, to draw in.
+    /// </summary>
+    public class RenderWindow : IDisposable
+    {
+        private const string LIB = "libcsfml-graphics.so.2.5";
+        // sfTitlebar | sfClose.
+        private const uint STYLE = 5;
+
+        private IntPtr mHandle;
+
+        public RenderWindow(VideoMode aMode, string aTitle)
+        {
+            mHandle = sfRenderWindow_create(aMode, aTitle, STYLE, IntPtr.Zero);
+            if (mHandle == IntPtr.Zero)
+            {
+                throw new InvalidOperationException("CSFML could not open a window");
+            }
+        }
+
+        /// <summary>
+        /// Makes Display wait so that no more than aLimit frames a second are shown; 0 for none.
+        /// </summary>
+        public void SetFramerateLimit(uint aLimit)
+        {
+            sfRenderWindow_setFramerateLimit(mHandle, aLimit);
+        }
+
+        /// <summary>
+        /// The window copies the view, which can be disposed after.
+        /// </summary>
+        public void SetView(View aView)
+        {
+            sfRenderWindow_setView(mHandle, aView.Handle);
+        }
+
+        /// <summary>
+        /// Takes the next waiting event; false when there is none.
+        /// </summary>
+        public bool PollEvent(out Event aEvent)
+        {
+            return sfRenderWindow_pollEvent(mHandle, out aEvent) != 0;
+        }
+
+        public void Clear(Color aColor)
+        {
+            sfRenderWindow_clear(mHandle, aColor);
+        }
+
+        public void Draw(Sprite aSprite, RenderStates aStates)
+        {
+            sfRenderWindow_drawSprite(mHandle, aSprite.Handle, ref aStates);
+        }
+
+        /// <summary>
+        /// Shows what has been drawn since the last call.
+        /// </summary>
+        public void Display()
+        {
+            sfRenderWindow_display(mHandle);
+        }
+
+        public void Close()
+        {
+            sfRenderWindow_close(mHandle);
+        }
+
+        public void Dispose()
+        {
+            if (mHandle != IntPtr.Zero)
+            {
+                sfRenderWindow_destroy(mHandle);
+                mHandle = IntPtr.Zero;
+            }
+        }
+
+        [DllImport(LIB)]
+        private static extern IntPtr sfRenderWindow_create(VideoMode aMode,
+            [MarshalAs(UnmanagedType.LPUTF8Str)] string aTitle, uint aStyle, IntPtr aSettings);
+
+        [DllImport(LIB)]
+        private static extern void sfRenderWindow_destroy(IntPtr aWindow);
+
+        [DllImport(LIB)]
+        private static extern void sfRenderWindow_close(IntPtr aWindow);
+
+        [DllImport(LIB)]
+        private static extern void sfRenderWindow_setFramerateLimit(IntPtr aWindow, uint aLimit);
+
+        [DllImport(LIB)]
+        private static extern void sfRenderWindow_setView(IntPtr aWindow, IntPtr aView);
+
+        [DllImport(LIB)]
+        private static extern int sfRenderWindow_pollEvent(IntPtr aWindow, out Event aEvent);
+
+        [DllImport(LIB)]
+        private static extern void sfRenderWindow_clear(IntPtr aWindow, Color aColor);
+
+        [DllImport(LIB)]
+        private static extern void sfRenderWindow_drawSprite(IntPtr aWindow, IntPtr aSprite, ref RenderStates aStates);
+
+        [DllImport(LIB)]
+        private static extern void sfRenderWindow_display(IntPtr aWindow);
+    }
+}

@@ -1,0 +1,108 @@
+// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+using System;
+using System.Runtime.InteropServices;
+using SFML.System;
+
+namespace SFML.Graphics
+{
+    /// <summary>
+    /// An sfSprite: a rectangle of a texture, placed, rotated, scaled and tinted.
+    /// </summary>
+    public class Sprite : IDisposable
+    {
+        private const string LIB = "libcsfml-graphics.so.2.5";
+
+        private IntPtr mHandle;
+
+        public Sprite()
+        {
+            mHandle = sfSprite_create();
+        }
+
+        internal IntPtr Handle
+        {
+            get { return mHandle; }
+        }
+
+        /// <summary>
+        /// Setting it also makes the texture rect the whole texture.
+        /// </summary>
+        public Texture Texture
+        {
+            set { sfSprite_setTexture(mHandle, value.Handle, 1); }
+        }
+
+        public IntRect TextureRect
+        {
+            set { sfSprite_setTextureRect(mHandle, value); }
+        }
+
+        public Vector2f Position
+        {
+            set { sfSprite_setPosition(mHandle, value); }
+        }
+
+        /// <summary>
+        /// In degrees, clockwise.
+        /// </summary>
+        public float Rotation
+        {
+            set { sfSprite_setRotation(mHandle, value); }
+        }
+
+        public Vector2f Scale
+        {
+            set { sfSprite_setScale(mHandle, value); }
+        }
+
+        /// <summary>
+        /// The point, in the sprite's own pixels, that Position places and that rotation and
+        /// scale turn about.
+        /// </summary>
+        public Vector2f Origin
+        {
+            set { sfSprite_setOrigin(mHandle, value); }
+        }
+
+        public Color Color
+        {
+            set { sfSprite_setColor(mHandle, value); }
+        }
+
+        public void Dispose()
+        {
+            if (mHandle != IntPtr.Zero)
+            {
+                sfSprite_destroy(mHandle);
+                mHandle = IntPtr.Zero;
+            }
+        }
+
+        [DllImport(LIB)]
+        private static extern IntPtr sfSprite_create();
+
+        [DllImport(LIB)]
+        private static extern void sfSprite_destroy(IntPtr aSprite);
+
+        [DllImport(LIB)]
+        private static extern void sfSprite_setTexture(IntPtr aSprite, IntPtr aTexture, int aResetRect);
+
+        [DllImport(LIB)]
+        private static extern void sfSprite_setTextureRect(IntPtr aSprite, IntRect aRect);
+
+        [DllImport(LIB)]
+        private static extern void sfSprite_setPosition(IntPtr aSprite, Vector2f aPosition);
+
+        [DllImport(LIB)]
+        private static extern void sfSprite_setRotation(IntPtr aSprite, float aAngle);
+
+        [DllImport(LIB)]
+        private static extern void sfSprite_setScale(IntPtr aSprite, Vector2f aScale);
+
+        [DllImport(LIB)]
+        private static extern void sfSprite_setOrigin(IntPtr aSprite, Vector2f aOrigin);
+
+        [DllImport(LIB)]
+        private static extern void sfSprite_setColor(IntPtr aSprite, Color aColor);
+    }
+}

@@ -1,0 +1,23 @@
+// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+using System.Runtime.InteropServices;
+
+namespace SFML.Window
+{
+    /// <summary>
+    /// sfVideoMode: a window's size in pixels and its colour depth.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct VideoMode
+    {
+        public uint Width;
+        public uint Height;
+        public uint BitsPerPixel;
+
+        public VideoMode(uint aWidth, uint aHeight)
+        {
+            Width = aWidth;
+            Height = aHeight;
+            BitsPerPixel = 32;
+        }
+    }
+}
