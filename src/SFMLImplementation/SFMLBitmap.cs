@@ -16,6 +16,7 @@ namespace SFMLImplementation
         private const string TYPE = "SFML::Bitmap";
         private string info = "";
         internal Image mImage;
+        private Texture mTexture;
 
         public SFMLBitmap(int aWidth, int aHeight)
         {
@@ -64,6 +65,7 @@ namespace SFMLImplementation
         {
             mImage.SetPixel
                 ((uint)aPos.X, (uint)aPos.Y, new SFML.Graphics.Color(aColor.R, aColor.G, aColor.B, aColor.A));
+            DropTexture();
         }
 
         public SelbeVel.General.Rectangle FullRect
@@ -78,6 +80,33 @@ namespace SFMLImplementation
             return this;
         }
 
+        /// <summary>
+        /// The image as a texture to draw, made at the first draw and again after the image changes.
+        /// </summary>
+        internal Texture Texture
+        {
+            get { return mTexture ?? (mTexture = new Texture(mImage)); }
+        }
+
+        /// <summary>
+        /// Takes aImage in place of the image, which it disposes.
+        /// </summary>
+        internal void SetImage(Image aImage)
+        {
+            mImage.Dispose();
+            mImage = aImage;
+            DropTexture();
+        }
+
+        private void DropTexture()
+        {
+            if (mTexture != null)
+            {
+                mTexture.Dispose();
+                mTexture = null;
+            }
+        }
+
         #region IDisposable Members
 
         public void Dispose()
@@ -85,6 +114,7 @@ namespace SFMLImplementation
             // A second call disposes the image again and registers a second discard for this one
             // creation.
             mImage.Dispose();
+            DropTexture();
             ResourceReminder.RegisterResourceDiscard(TYPE, info);
         }
 
