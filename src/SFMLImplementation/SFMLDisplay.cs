@@ -115,21 +115,21 @@ namespace SFMLImplementation
                         mClosed = true;
                         break;
                     case EventType.KeyPressed:
-                        if (KEYS.TryGetValue(e.Key.Code, out key))
+                        if (KEYS.TryGetValue(e.KeyCode, out key))
                         {
                             mHeldKeys.Add(key);
                         }
                         break;
                     case EventType.KeyReleased:
-                        if (KEYS.TryGetValue(e.Key.Code, out key))
+                        if (KEYS.TryGetValue(e.KeyCode, out key))
                         {
                             mHeldKeys.Remove(key);
                         }
                         break;
                     case EventType.TextEntered:
-                        if (Rune.IsValid(e.Text.Unicode))
+                        if (Rune.IsValid(e.Unicode))
                         {
-                            mTypedText.Append(new Rune(e.Text.Unicode).ToString());
+                            mTypedText.Append(new Rune(e.Unicode).ToString());
                         }
                         break;
                     case EventType.LostFocus:
@@ -167,7 +167,7 @@ namespace SFMLImplementation
         {
             mClosed = true;
             mSurface.Dispose();
-            mWindow.Close();
+            mWindow.Dispose();
         }
 
         private void ReadJoypads()

@@ -1,7 +1,8 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using static SFML.System.Libraries;
 
 namespace SFML.Audio
 {
@@ -10,8 +11,6 @@ namespace SFML.Audio
     /// </summary>
     public class Music : IDisposable
     {
-        private const string LIB = "libcsfml-audio.so.2.5";
-
         private IntPtr mHandle;
 
         public Music(string aFilename)
@@ -40,26 +39,14 @@ namespace SFML.Audio
 
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfMusic_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfMusic_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfMusic_createFromFile([MarshalAs(UnmanagedType.LPUTF8Str)] string aFilename);
-
-        [DllImport(LIB)]
-        private static extern void sfMusic_destroy(IntPtr aMusic);
-
-        [DllImport(LIB)]
-        private static extern void sfMusic_setLoop(IntPtr aMusic, int aLoop);
-
-        [DllImport(LIB)]
-        private static extern void sfMusic_play(IntPtr aMusic);
-
-        [DllImport(LIB)]
-        private static extern void sfMusic_stop(IntPtr aMusic);
+        [DllImport(AUDIO)] private static extern IntPtr sfMusic_createFromFile(string aFilename);
+        [DllImport(AUDIO)] private static extern void sfMusic_destroy(IntPtr aMusic);
+        [DllImport(AUDIO)] private static extern void sfMusic_setLoop(IntPtr aMusic, int aLoop);
+        [DllImport(AUDIO)] private static extern void sfMusic_play(IntPtr aMusic);
+        [DllImport(AUDIO)] private static extern void sfMusic_stop(IntPtr aMusic);
     }
 }

@@ -1,7 +1,8 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.Runtime.InteropServices;
 using SFML.System;
+using static SFML.System.Libraries;
 
 namespace SFML.Audio
 {
@@ -10,8 +11,6 @@ namespace SFML.Audio
     /// </summary>
     public class Sound : IDisposable
     {
-        private const string LIB = "libcsfml-audio.so.2.5";
-
         private IntPtr mHandle;
 
         public Sound(SoundBuffer aBuffer)
@@ -59,35 +58,17 @@ namespace SFML.Audio
 
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfSound_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfSound_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfSound_create();
-
-        [DllImport(LIB)]
-        private static extern void sfSound_destroy(IntPtr aSound);
-
-        [DllImport(LIB)]
-        private static extern void sfSound_setBuffer(IntPtr aSound, IntPtr aBuffer);
-
-        [DllImport(LIB)]
-        private static extern void sfSound_setVolume(IntPtr aSound, float aVolume);
-
-        [DllImport(LIB)]
-        private static extern void sfSound_setPitch(IntPtr aSound, float aPitch);
-
-        [DllImport(LIB)]
-        private static extern void sfSound_setPosition(IntPtr aSound, Vector3f aPosition);
-
-        [DllImport(LIB)]
-        private static extern void sfSound_setRelativeToListener(IntPtr aSound, int aRelative);
-
-        [DllImport(LIB)]
-        private static extern void sfSound_play(IntPtr aSound);
+        [DllImport(AUDIO)] private static extern IntPtr sfSound_create();
+        [DllImport(AUDIO)] private static extern void sfSound_destroy(IntPtr aSound);
+        [DllImport(AUDIO)] private static extern void sfSound_setBuffer(IntPtr aSound, IntPtr aBuffer);
+        [DllImport(AUDIO)] private static extern void sfSound_setVolume(IntPtr aSound, float aVolume);
+        [DllImport(AUDIO)] private static extern void sfSound_setPitch(IntPtr aSound, float aPitch);
+        [DllImport(AUDIO)] private static extern void sfSound_setPosition(IntPtr aSound, Vector3f aPosition);
+        [DllImport(AUDIO)] private static extern void sfSound_setRelativeToListener(IntPtr aSound, int aRelative);
+        [DllImport(AUDIO)] private static extern void sfSound_play(IntPtr aSound);
     }
 }

@@ -1,7 +1,8 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using static SFML.System.Libraries;
 
 namespace SFML.Audio
 {
@@ -10,8 +11,6 @@ namespace SFML.Audio
     /// </summary>
     public class SoundBuffer : IDisposable
     {
-        private const string LIB = "libcsfml-audio.so.2.5";
-
         private IntPtr mHandle;
 
         public SoundBuffer(string aFilename)
@@ -33,17 +32,11 @@ namespace SFML.Audio
         /// </summary>
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfSoundBuffer_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfSoundBuffer_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfSoundBuffer_createFromFile([MarshalAs(UnmanagedType.LPUTF8Str)] string aFilename);
-
-        [DllImport(LIB)]
-        private static extern void sfSoundBuffer_destroy(IntPtr aBuffer);
+        [DllImport(AUDIO)] private static extern IntPtr sfSoundBuffer_createFromFile(string aFilename);
+        [DllImport(AUDIO)] private static extern void sfSoundBuffer_destroy(IntPtr aBuffer);
     }
 }

@@ -1,11 +1,8 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System.Runtime.InteropServices;
 
 namespace SFML.Graphics
 {
-    /// <summary>
-    /// sfColor.
-    /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct Color
     {

@@ -1,7 +1,8 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using static SFML.System.Libraries;
 
 namespace SFML.Graphics
 {
@@ -10,8 +11,6 @@ namespace SFML.Graphics
     /// </summary>
     public class Font : IDisposable
     {
-        private const string LIB = "libcsfml-graphics.so.2.5";
-
         private IntPtr mHandle;
 
         public Font(string aFilename)
@@ -38,20 +37,12 @@ namespace SFML.Graphics
 
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfFont_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfFont_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfFont_createFromFile([MarshalAs(UnmanagedType.LPUTF8Str)] string aFilename);
-
-        [DllImport(LIB)]
-        private static extern void sfFont_destroy(IntPtr aFont);
-
-        [DllImport(LIB)]
-        private static extern float sfFont_getLineSpacing(IntPtr aFont, uint aCharacterSize);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfFont_createFromFile(string aFilename);
+        [DllImport(GRAPHICS)] private static extern void sfFont_destroy(IntPtr aFont);
+        [DllImport(GRAPHICS)] private static extern float sfFont_getLineSpacing(IntPtr aFont, uint aCharacterSize);
     }
 }

@@ -1,8 +1,9 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using SFML.System;
+using static SFML.System.Libraries;
 
 namespace SFML.Graphics
 {
@@ -11,8 +12,6 @@ namespace SFML.Graphics
     /// </summary>
     public class Image : IDisposable
     {
-        private const string LIB = "libcsfml-graphics.so.2.5";
-
         private IntPtr mHandle;
 
         /// <summary>
@@ -70,29 +69,15 @@ namespace SFML.Graphics
 
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfImage_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfImage_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfImage_create(uint aWidth, uint aHeight);
-
-        [DllImport(LIB)]
-        private static extern IntPtr sfImage_createFromFile([MarshalAs(UnmanagedType.LPUTF8Str)] string aFilename);
-
-        [DllImport(LIB)]
-        private static extern void sfImage_destroy(IntPtr aImage);
-
-        [DllImport(LIB)]
-        private static extern Vector2u sfImage_getSize(IntPtr aImage);
-
-        [DllImport(LIB)]
-        private static extern Color sfImage_getPixel(IntPtr aImage, uint aX, uint aY);
-
-        [DllImport(LIB)]
-        private static extern void sfImage_setPixel(IntPtr aImage, uint aX, uint aY, Color aColor);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfImage_create(uint aWidth, uint aHeight);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfImage_createFromFile(string aFilename);
+        [DllImport(GRAPHICS)] private static extern void sfImage_destroy(IntPtr aImage);
+        [DllImport(GRAPHICS)] private static extern Vector2u sfImage_getSize(IntPtr aImage);
+        [DllImport(GRAPHICS)] private static extern Color sfImage_getPixel(IntPtr aImage, uint aX, uint aY);
+        [DllImport(GRAPHICS)] private static extern void sfImage_setPixel(IntPtr aImage, uint aX, uint aY, Color aColor);
     }
 }

@@ -1,6 +1,7 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.Runtime.InteropServices;
+using static SFML.System.Libraries;
 
 namespace SFML.Graphics
 {
@@ -9,8 +10,6 @@ namespace SFML.Graphics
     /// </summary>
     public class RenderTexture : IDisposable
     {
-        private const string LIB = "libcsfml-graphics.so.2.5";
-
         private IntPtr mHandle;
         private Texture mTexture;
 
@@ -65,38 +64,22 @@ namespace SFML.Graphics
 
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                mTexture.Dispose();
-                sfRenderTexture_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            mTexture.Dispose();
+            sfRenderTexture_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfRenderTexture_create(uint aWidth, uint aHeight, int aDepthBuffer);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderTexture_destroy(IntPtr aRenderTexture);
-
-        [DllImport(LIB)]
-        private static extern IntPtr sfRenderTexture_getTexture(IntPtr aRenderTexture);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderTexture_clear(IntPtr aRenderTexture, Color aColor);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderTexture_drawSprite(IntPtr aRenderTexture, IntPtr aSprite,
-            ref RenderStates aStates);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderTexture_drawText(IntPtr aRenderTexture, IntPtr aText, ref RenderStates aStates);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderTexture_drawPrimitives(IntPtr aRenderTexture, Vertex[] aVertices,
-            nuint aCount, PrimitiveType aType, ref RenderStates aStates);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderTexture_display(IntPtr aRenderTexture);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfRenderTexture_create(uint aWidth, uint aHeight, int aDepth);
+        [DllImport(GRAPHICS)] private static extern void sfRenderTexture_destroy(IntPtr aTarget);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfRenderTexture_getTexture(IntPtr aTarget);
+        [DllImport(GRAPHICS)] private static extern void sfRenderTexture_clear(IntPtr aTarget, Color aColor);
+        [DllImport(GRAPHICS)] private static extern void sfRenderTexture_display(IntPtr aTarget);
+        [DllImport(GRAPHICS)]
+        private static extern void sfRenderTexture_drawSprite(IntPtr aTarget, IntPtr aSprite, ref RenderStates aStates);
+        [DllImport(GRAPHICS)]
+        private static extern void sfRenderTexture_drawText(IntPtr aTarget, IntPtr aText, ref RenderStates aStates);
+        [DllImport(GRAPHICS)]
+        private static extern void sfRenderTexture_drawPrimitives(IntPtr aTarget, Vertex[] aVertices, nuint aCount,
+            PrimitiveType aType, ref RenderStates aStates);
     }
 }

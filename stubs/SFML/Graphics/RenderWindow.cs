@@ -1,7 +1,8 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.Runtime.InteropServices;
 using SFML.Window;
+using static SFML.System.Libraries;
 
 namespace SFML.Graphics
 {
@@ -10,7 +11,6 @@ namespace SFML.Graphics
     /// </summary>
     public class RenderWindow : IDisposable
     {
-        private const string LIB = "libcsfml-graphics.so.2.5";
         // sfTitlebar | sfClose.
         private const uint STYLE = 5;
 
@@ -67,46 +67,24 @@ namespace SFML.Graphics
             sfRenderWindow_display(mHandle);
         }
 
-        public void Close()
-        {
-            sfRenderWindow_close(mHandle);
-        }
-
+        /// <summary>
+        /// Closes the window.
+        /// </summary>
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfRenderWindow_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfRenderWindow_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfRenderWindow_create(VideoMode aMode,
-            [MarshalAs(UnmanagedType.LPUTF8Str)] string aTitle, uint aStyle, IntPtr aSettings);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderWindow_destroy(IntPtr aWindow);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderWindow_close(IntPtr aWindow);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderWindow_setFramerateLimit(IntPtr aWindow, uint aLimit);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderWindow_setView(IntPtr aWindow, IntPtr aView);
-
-        [DllImport(LIB)]
-        private static extern int sfRenderWindow_pollEvent(IntPtr aWindow, out Event aEvent);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderWindow_clear(IntPtr aWindow, Color aColor);
-
-        [DllImport(LIB)]
+        [DllImport(GRAPHICS)]
+        private static extern IntPtr sfRenderWindow_create(VideoMode aMode, string aTitle, uint aStyle, IntPtr aSettings);
+        [DllImport(GRAPHICS)] private static extern void sfRenderWindow_destroy(IntPtr aWindow);
+        [DllImport(GRAPHICS)] private static extern void sfRenderWindow_setFramerateLimit(IntPtr aWindow, uint aLimit);
+        [DllImport(GRAPHICS)] private static extern void sfRenderWindow_setView(IntPtr aWindow, IntPtr aView);
+        [DllImport(GRAPHICS)] private static extern int sfRenderWindow_pollEvent(IntPtr aWindow, out Event aEvent);
+        [DllImport(GRAPHICS)] private static extern void sfRenderWindow_clear(IntPtr aWindow, Color aColor);
+        [DllImport(GRAPHICS)]
         private static extern void sfRenderWindow_drawSprite(IntPtr aWindow, IntPtr aSprite, ref RenderStates aStates);
-
-        [DllImport(LIB)]
-        private static extern void sfRenderWindow_display(IntPtr aWindow);
+        [DllImport(GRAPHICS)] private static extern void sfRenderWindow_display(IntPtr aWindow);
     }
 }

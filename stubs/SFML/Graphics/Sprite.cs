@@ -1,7 +1,8 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.Runtime.InteropServices;
 using SFML.System;
+using static SFML.System.Libraries;
 
 namespace SFML.Graphics
 {
@@ -10,8 +11,6 @@ namespace SFML.Graphics
     /// </summary>
     public class Sprite : IDisposable
     {
-        private const string LIB = "libcsfml-graphics.so.2.5";
-
         private IntPtr mHandle;
 
         public Sprite()
@@ -71,38 +70,18 @@ namespace SFML.Graphics
 
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfSprite_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfSprite_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfSprite_create();
-
-        [DllImport(LIB)]
-        private static extern void sfSprite_destroy(IntPtr aSprite);
-
-        [DllImport(LIB)]
-        private static extern void sfSprite_setTexture(IntPtr aSprite, IntPtr aTexture, int aResetRect);
-
-        [DllImport(LIB)]
-        private static extern void sfSprite_setTextureRect(IntPtr aSprite, IntRect aRect);
-
-        [DllImport(LIB)]
-        private static extern void sfSprite_setPosition(IntPtr aSprite, Vector2f aPosition);
-
-        [DllImport(LIB)]
-        private static extern void sfSprite_setRotation(IntPtr aSprite, float aAngle);
-
-        [DllImport(LIB)]
-        private static extern void sfSprite_setScale(IntPtr aSprite, Vector2f aScale);
-
-        [DllImport(LIB)]
-        private static extern void sfSprite_setOrigin(IntPtr aSprite, Vector2f aOrigin);
-
-        [DllImport(LIB)]
-        private static extern void sfSprite_setColor(IntPtr aSprite, Color aColor);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfSprite_create();
+        [DllImport(GRAPHICS)] private static extern void sfSprite_destroy(IntPtr aSprite);
+        [DllImport(GRAPHICS)] private static extern void sfSprite_setTexture(IntPtr aSprite, IntPtr aTexture, int aReset);
+        [DllImport(GRAPHICS)] private static extern void sfSprite_setTextureRect(IntPtr aSprite, IntRect aRect);
+        [DllImport(GRAPHICS)] private static extern void sfSprite_setPosition(IntPtr aSprite, Vector2f aPosition);
+        [DllImport(GRAPHICS)] private static extern void sfSprite_setRotation(IntPtr aSprite, float aAngle);
+        [DllImport(GRAPHICS)] private static extern void sfSprite_setScale(IntPtr aSprite, Vector2f aScale);
+        [DllImport(GRAPHICS)] private static extern void sfSprite_setOrigin(IntPtr aSprite, Vector2f aOrigin);
+        [DllImport(GRAPHICS)] private static extern void sfSprite_setColor(IntPtr aSprite, Color aColor);
     }
 }

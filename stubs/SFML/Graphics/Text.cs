@@ -1,8 +1,9 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using SFML.System;
+using static SFML.System.Libraries;
 
 namespace SFML.Graphics
 {
@@ -11,8 +12,6 @@ namespace SFML.Graphics
     /// </summary>
     public class Text : IDisposable
     {
-        private const string LIB = "libcsfml-graphics.so.2.5";
-
         private IntPtr mHandle;
 
         public Text()
@@ -79,38 +78,18 @@ namespace SFML.Graphics
 
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfText_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfText_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfText_create();
-
-        [DllImport(LIB)]
-        private static extern void sfText_destroy(IntPtr aText);
-
-        [DllImport(LIB)]
-        private static extern void sfText_setUnicodeString(IntPtr aText, uint[] aString);
-
-        [DllImport(LIB)]
-        private static extern void sfText_setFont(IntPtr aText, IntPtr aFont);
-
-        [DllImport(LIB)]
-        private static extern void sfText_setCharacterSize(IntPtr aText, uint aSize);
-
-        [DllImport(LIB)]
-        private static extern void sfText_setFillColor(IntPtr aText, Color aColor);
-
-        [DllImport(LIB)]
-        private static extern void sfText_setPosition(IntPtr aText, Vector2f aPosition);
-
-        [DllImport(LIB)]
-        private static extern void sfText_setRotation(IntPtr aText, float aAngle);
-
-        [DllImport(LIB)]
-        private static extern void sfText_setScale(IntPtr aText, Vector2f aScale);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfText_create();
+        [DllImport(GRAPHICS)] private static extern void sfText_destroy(IntPtr aText);
+        [DllImport(GRAPHICS)] private static extern void sfText_setUnicodeString(IntPtr aText, uint[] aString);
+        [DllImport(GRAPHICS)] private static extern void sfText_setFont(IntPtr aText, IntPtr aFont);
+        [DllImport(GRAPHICS)] private static extern void sfText_setCharacterSize(IntPtr aText, uint aSize);
+        [DllImport(GRAPHICS)] private static extern void sfText_setFillColor(IntPtr aText, Color aColor);
+        [DllImport(GRAPHICS)] private static extern void sfText_setPosition(IntPtr aText, Vector2f aPosition);
+        [DllImport(GRAPHICS)] private static extern void sfText_setRotation(IntPtr aText, float aAngle);
+        [DllImport(GRAPHICS)] private static extern void sfText_setScale(IntPtr aText, Vector2f aScale);
     }
 }

@@ -1,6 +1,7 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.Runtime.InteropServices;
+using static SFML.System.Libraries;
 
 namespace SFML.Graphics
 {
@@ -9,8 +10,6 @@ namespace SFML.Graphics
     /// </summary>
     public class Texture : IDisposable
     {
-        private const string LIB = "libcsfml-graphics.so.2.5";
-
         private IntPtr mHandle;
         private bool mOwned;
 
@@ -50,20 +49,15 @@ namespace SFML.Graphics
         /// </summary>
         public void Dispose()
         {
-            if (mOwned && mHandle != IntPtr.Zero)
+            if (mOwned)
             {
                 sfTexture_destroy(mHandle);
             }
             mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfTexture_createFromImage(IntPtr aImage, IntPtr aArea);
-
-        [DllImport(LIB)]
-        private static extern void sfTexture_destroy(IntPtr aTexture);
-
-        [DllImport(LIB)]
-        private static extern IntPtr sfTexture_copyToImage(IntPtr aTexture);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfTexture_createFromImage(IntPtr aImage, IntPtr aArea);
+        [DllImport(GRAPHICS)] private static extern void sfTexture_destroy(IntPtr aTexture);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfTexture_copyToImage(IntPtr aTexture);
     }
 }

@@ -1,6 +1,7 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System;
 using System.Runtime.InteropServices;
+using static SFML.System.Libraries;
 
 namespace SFML.Graphics
 {
@@ -9,8 +10,6 @@ namespace SFML.Graphics
     /// </summary>
     public class View : IDisposable
     {
-        private const string LIB = "libcsfml-graphics.so.2.5";
-
         private IntPtr mHandle;
 
         public View(FloatRect aRect)
@@ -25,17 +24,11 @@ namespace SFML.Graphics
 
         public void Dispose()
         {
-            if (mHandle != IntPtr.Zero)
-            {
-                sfView_destroy(mHandle);
-                mHandle = IntPtr.Zero;
-            }
+            sfView_destroy(mHandle);
+            mHandle = IntPtr.Zero;
         }
 
-        [DllImport(LIB)]
-        private static extern IntPtr sfView_createFromRect(FloatRect aRect);
-
-        [DllImport(LIB)]
-        private static extern void sfView_destroy(IntPtr aView);
+        [DllImport(GRAPHICS)] private static extern IntPtr sfView_createFromRect(FloatRect aRect);
+        [DllImport(GRAPHICS)] private static extern void sfView_destroy(IntPtr aView);
     }
 }

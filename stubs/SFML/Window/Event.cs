@@ -1,4 +1,4 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System.Runtime.InteropServices;
 
 namespace SFML.Window
@@ -12,10 +12,16 @@ namespace SFML.Window
         [FieldOffset(0)]
         public EventType Type;
 
+        /// <summary>
+        /// The key of a KeyPressed or KeyReleased event.
+        /// </summary>
         [FieldOffset(4)]
-        public KeyEvent Key;
+        public Keyboard.Key KeyCode;
 
+        /// <summary>
+        /// The character of a TextEntered event, in UTF-32.
+        /// </summary>
         [FieldOffset(4)]
-        public TextEvent Text;
+        public uint Unicode;
     }
 }

@@ -1,5 +1,6 @@
-// A stand-in for SFML.Net over CSFML 2.5 (Debian's libcsfml-*.so.2.5): only what SFMLImplementation calls.
+// Stand-in for SFML.Net over CSFML 2.5.
 using System.Runtime.InteropServices;
+using static SFML.System.Libraries;
 
 namespace SFML.Window
 {
@@ -8,8 +9,6 @@ namespace SFML.Window
     /// </summary>
     public static class Joystick
     {
-        private const string LIB = "libcsfml-window.so.2.5";
-
         /// <summary>
         /// sfJoystickAxis; only the axes read here, with their C values.
         /// </summary>
@@ -45,16 +44,9 @@ namespace SFML.Window
             return sfJoystick_isButtonPressed(aJoystick, aButton) != 0;
         }
 
-        [DllImport(LIB)]
-        private static extern void sfJoystick_update();
-
-        [DllImport(LIB)]
-        private static extern int sfJoystick_isConnected(uint aJoystick);
-
-        [DllImport(LIB)]
-        private static extern float sfJoystick_getAxisPosition(uint aJoystick, Axis aAxis);
-
-        [DllImport(LIB)]
-        private static extern int sfJoystick_isButtonPressed(uint aJoystick, uint aButton);
+        [DllImport(WINDOW)] private static extern void sfJoystick_update();
+        [DllImport(WINDOW)] private static extern int sfJoystick_isConnected(uint aJoystick);
+        [DllImport(WINDOW)] private static extern float sfJoystick_getAxisPosition(uint aJoystick, Axis aAxis);
+        [DllImport(WINDOW)] private static extern int sfJoystick_isButtonPressed(uint aJoystick, uint aButton);
     }
 }
