@@ -18,8 +18,8 @@ namespace SFMLImplementation
     /// </summary>
     public class SFMLDisplay : Display
     {
-        public const int SCALE = 3;
-        public const int FRAMERATE = 60;
+        private const int SCALE = 3;
+        private const int FRAMERATE = 60;
 
         private static readonly SFML.Graphics.Color BLACK = new SFML.Graphics.Color(0, 0, 0, 255);
         private static readonly RenderStates COPY_STATES = new RenderStates(BlendMode.Alpha);

@@ -8,7 +8,6 @@ using SelbeVel.Graphics;
 using Color = SelbeVel.General.Color;
 using Font = SelbeVel.Graphics.Font;
 using Image = SelbeVel.Graphics.Image;
-using Rectangle = SelbeVel.General.Rectangle;
 
 namespace SFMLImplementation
 {

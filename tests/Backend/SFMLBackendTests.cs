@@ -13,6 +13,7 @@ namespace Tests.Backend
         public void KeyIsPressedOnlyInTheFrameItGoesDown()
         {
             SFMLDisplay display = BackendFixture.Use();
+            Keyboard.SetState(new Key[0], "");
             Keyboard.SetState(new[] { Key.Z }, "z");
             Assert.True(Keyboard.IsPressed(Key.Z));
             Assert.Equal("z", Keyboard.TypedText);

@@ -27,9 +27,6 @@ namespace SFML.Audio
             set { sfSound_setVolume(mHandle, value); }
         }
 
-        /// <summary>
-        /// 1 for the sound as it is; 2 an octave higher and twice as fast.
-        /// </summary>
         public float Pitch
         {
             set { sfSound_setPitch(mHandle, value); }
@@ -40,17 +37,11 @@ namespace SFML.Audio
             set { sfSound_setPosition(mHandle, value); }
         }
 
-        /// <summary>
-        /// Whether Position is relative to the listener rather than in the world.
-        /// </summary>
         public bool RelativeToListener
         {
             set { sfSound_setRelativeToListener(mHandle, value ? 1 : 0); }
         }
 
-        /// <summary>
-        /// Plays from the start, or goes on if paused.
-        /// </summary>
         public void Play()
         {
             sfSound_play(mHandle);

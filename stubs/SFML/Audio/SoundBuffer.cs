@@ -27,9 +27,6 @@ namespace SFML.Audio
             get { return mHandle; }
         }
 
-        /// <summary>
-        /// Dispose the sounds that play it first.
-        /// </summary>
         public void Dispose()
         {
             sfSoundBuffer_destroy(mHandle);

@@ -1,12 +1,9 @@
 // Stand-in for SFML.Net over CSFML 2.5.
-using System.Runtime.InteropServices;
-
 namespace SFML.Graphics
 {
     /// <summary>
     /// sfBlendMode: how a draw's colour and alpha combine with what is already there.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
     public struct BlendMode
     {
         /// <summary>

@@ -30,9 +30,6 @@ namespace SFML.Graphics
             }
         }
 
-        /// <summary>
-        /// Takes an sfImage that CSFML made.
-        /// </summary>
         internal Image(IntPtr aHandle)
         {
             if (aHandle == IntPtr.Zero)

@@ -1,9 +1,6 @@
 // Stand-in for SFML.Net over CSFML 2.5.
-using System.Runtime.InteropServices;
-
 namespace SFML.Graphics
 {
-    [StructLayout(LayoutKind.Sequential)]
     public struct IntRect
     {
         public int Left;

@@ -1,13 +1,11 @@
 // Stand-in for SFML.Net over CSFML 2.5.
 using System;
-using System.Runtime.InteropServices;
 
 namespace SFML.Graphics
 {
     /// <summary>
     /// sfRenderStates: a blend mode with the identity transform, no texture and no shader.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
     public struct RenderStates
     {
         private BlendMode mBlendMode;

@@ -59,9 +59,6 @@ namespace SFML.Graphics
             sfRenderWindow_drawSprite(mHandle, aSprite.Handle, ref aStates);
         }
 
-        /// <summary>
-        /// Shows what has been drawn since the last call.
-        /// </summary>
         public void Display()
         {
             sfRenderWindow_display(mHandle);

@@ -36,9 +36,6 @@ namespace SFML.Graphics
             get { return mHandle; }
         }
 
-        /// <summary>
-        /// A new image of the texture's pixels, top row first.
-        /// </summary>
         public Image CopyToImage()
         {
             return new Image(sfTexture_copyToImage(mHandle));

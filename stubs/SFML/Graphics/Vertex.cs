@@ -1,5 +1,4 @@
 // Stand-in for SFML.Net over CSFML 2.5.
-using System.Runtime.InteropServices;
 using SFML.System;
 
 namespace SFML.Graphics
@@ -7,7 +6,6 @@ namespace SFML.Graphics
     /// <summary>
     /// sfVertex: a point of a primitive, with its colour and texture coordinates.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
     public struct Vertex
     {
         public Vector2f Position;

@@ -1,9 +1,6 @@
 // Stand-in for SFML.Net over CSFML 2.5.
-using System.Runtime.InteropServices;
-
 namespace SFML.System
 {
-    [StructLayout(LayoutKind.Sequential)]
     public struct Vector3f
     {
         public float X;

@@ -4,9 +4,6 @@ using static SFML.System.Libraries;
 
 namespace SFML.Window
 {
-    /// <summary>
-    /// The joysticks, by number from 0.
-    /// </summary>
     public static class Joystick
     {
         /// <summary>

@@ -1,12 +1,9 @@
 // Stand-in for SFML.Net over CSFML 2.5.
-using System.Runtime.InteropServices;
-
 namespace SFML.Window
 {
     /// <summary>
     /// sfVideoMode: a window's size in pixels and its colour depth.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
     public struct VideoMode
     {
         public uint Width;
