@@ -46,6 +46,8 @@ namespace SFMLImplementation
         private Sprite mSurfaceSprite = new Sprite();
         private bool mClosed;
         private HashSet<Key> mHeldKeys = new HashSet<Key>();
+        // The keys down at any moment of this frame, so a tap within one frame still counts.
+        private HashSet<Key> mFrameKeys = new HashSet<Key>();
         private StringBuilder mTypedText = new StringBuilder();
         private float[] mHAxes = new float[Joypad.MAX_STICKS];
         private bool[] mButtons = new bool[Joypad.MAX_BUTTONS];
@@ -105,6 +107,8 @@ namespace SFMLImplementation
                 return false;
             }
             mTypedText.Clear();
+            mFrameKeys.Clear();
+            mFrameKeys.UnionWith(mHeldKeys);
             Event e;
             while (mWindow.PollEvent(out e))
             {
@@ -118,6 +122,7 @@ namespace SFMLImplementation
                         if (KEYS.TryGetValue(e.KeyCode, out key))
                         {
                             mHeldKeys.Add(key);
+                            mFrameKeys.Add(key);
                         }
                         break;
                     case EventType.KeyReleased:
@@ -137,7 +142,7 @@ namespace SFMLImplementation
                         break;
                 }
             }
-            SelbeVel.Gaming.Generic.Keyboard.SetState(mHeldKeys, mTypedText.ToString());
+            SelbeVel.Gaming.Generic.Keyboard.SetState(mFrameKeys, mTypedText.ToString());
             ReadJoypads();
             return !mClosed;
         }
