@@ -28,9 +28,10 @@ namespace Tests.Engine
 
         private const string PNG = "iVBORw0KGgoAAAANSUhEUgAAACAAAAAQAQAAAABfe0D0AAAADklEQVR42mP4DwQM1CMA9tc/wRPnH/cAAAAASUVORK5CYII=";
 
-        [Fact(Skip = "Needs the backend: TileMap.Load loads the tileset image through App.Display")]
+        [Fact]
         public void LoadReadsTheMapAndPaintLayerDrawsTheVisibleTilesAtTheirCentres()
         {
+            Tests.Backend.BackendFixture.Use();
             string folder = Directory.CreateTempSubdirectory().FullName;
             Directory.CreateDirectory(Path.Combine(folder, "tiles"));
             File.WriteAllBytes(Path.Combine(folder, "tiles", "t.png"), Convert.FromBase64String(PNG));

@@ -42,7 +42,7 @@ namespace Tests.Game
         }
 
         // A new run in NORMAL mode with the real levels and no key down.
-        private static void Begin()
+        public static void Begin()
         {
             if (mDescriptor == null)
             {
@@ -130,7 +130,7 @@ namespace Tests.Game
                 "<tile id=\"3\"><properties><property name=\"speedValue\" value=\"1.5\"/></properties></tile>" +
                 "<tile id=\"4\"><properties><property name=\"speedValue\" value=\"0.5\"/></properties></tile>" +
                 "<tile id=\"5\"><properties><property name=\"damage\" value=\"\"/></properties></tile>" +
-                "</tileset><layer name=\"map\"><data encoding=\"csv\">" + csv + "</data></layer>" +
+                "</tileset><layer name=\"map\" width=\"" + width + "\" height=\"15\"><data encoding=\"csv\">" + csv + "</data></layer>" +
                 "<objectgroup name=\"obj\"><object name=\"start\" " + start + "><properties>" +
                 "<property name=\"shadows\" value=\"" + aShadows + "\"/><property name=\"frequency\" value=\"" +
                 aFrequency.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\"/></properties></object>" +
