@@ -45,5 +45,18 @@ namespace Tests.Engine
             animator.Update(0.1f);
             Assert.Equal((1, true), (animator.FrameIndex, animator.IsEndOfPlaying));
         }
+
+        [Fact]
+        public void TheAnimatorLoopsBackAndTellsEachNewFrame()
+        {
+            CharAnimator animator = new CharAnimator();
+            animator.SetAnimAndPlay(mSet.GetAnim("walk"));
+            animator.Update(0.15f);
+            Assert.Equal((0, false), (animator.FrameIndex, animator.IsNewFrame()));
+            animator.Update(0.1f);
+            Assert.Equal((1, true), (animator.FrameIndex, animator.IsNewFrame()));
+            animator.Update(0.1f);
+            Assert.Equal((0, true, false), (animator.FrameIndex, animator.IsNewFrame(), animator.IsEndOfPlaying));
+        }
     }
 }

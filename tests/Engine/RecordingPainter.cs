@@ -4,11 +4,12 @@ using SelbeVel.Graphics;
 
 namespace Tests.Engine
 {
-    // Records texts and centred images; draws nothing.
+    // Records texts and centred images, counts the other images; draws nothing.
     internal class RecordingPainter : Painter
     {
         public readonly List<(string Text, Vector2D Pos)> Texts = new();
         public readonly List<(Image Image, int X, int Y)> Images = new();
+        public int TransformedImages;
 
         public override void DrawText(string aText, Font aFont, Vector2D aPos, int aAlign, Color aColor, float aAlpha = 1)
         {
@@ -20,7 +21,10 @@ namespace Tests.Engine
             Images.Add((aImage, aX, aY));
         }
 
-        public override void DrawImage(Image aI, float aX, float aY, float aSX, float aSY, float aR, Color aC, float aA = 1) { }
+        public override void DrawImage(Image aI, float aX, float aY, float aSX, float aSY, float aR, Color aC, float aA = 1)
+        {
+            TransformedImages++;
+        }
 
         public override void DrawBitmap(Bitmap aB, int aX, int aY, float aSX, float aSY, Color aC, float aA) { }
 
