@@ -48,7 +48,9 @@ namespace Tests.Game
         [Fact]
         public void StartShowsTheTitleScreen()
         {
-            SimpleGame game = Start(new TitleScreen());
+            Begin();
+            Assets.MusicPlayer.Play("bgm", true);
+            SimpleGame game = Run(new TitleScreen());
             Assert.IsType<TitleScreen>(State(game));
             Assert.Contains("PRESS F1 TO VIEW CREDITS!", Texts(game));
             Assert.Null(Assets.MusicPlayer.CurrentPlayingMusic);
