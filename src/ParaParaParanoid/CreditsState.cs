@@ -33,7 +33,8 @@ Text in DejaVu Sans Mono.";
 
         protected override void OnPaint(Painter g, float aDelta)
         {
-            g.DrawRectangle(App.Display.MainSurface.GetBitmap().FullRect, Palette.CreateColor(mTime / 2, 0.75f, 0.05f));
+            g.DrawRectangle(new Rectangle(0, 0, App.Display.MainSurface.Width, App.Display.MainSurface.Height),
+                Palette.CreateColor(mTime / 2, 0.75f, 0.05f));
             g.DrawText(CREDITS, Program.FNT_SMALL, new Vector2D(16, 32), 0, Palette.WHITE);
             g.DrawText("PRESS ENTER TO BACK TO TITLE", Program.FNT_SMALL, new Vector2D(8, 8 + 212), 0, Palette.WHITE);
         }

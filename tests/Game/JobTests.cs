@@ -15,11 +15,16 @@ namespace Tests.Game
         public const string FLOOR = "####################";
         public const string START = "#S.................#";
 
-        private static List<string> Texts(SimpleGame aGame)
+        private static RecordingPainter Paint(SimpleGame aGame)
         {
             RecordingPainter g = new RecordingPainter();
             aGame.Paint(g, DT);
-            return g.Texts.Select(t => t.Text).ToList();
+            return g;
+        }
+
+        private static List<string> Texts(SimpleGame aGame)
+        {
+            return Paint(aGame).Texts.Select(t => t.Text).ToList();
         }
 
         private static Player PlayerOf(SimpleGame aGame)
@@ -217,14 +222,9 @@ namespace Tests.Game
             SimpleGame game = PlayToTheEnd(Run(new TestState()));
             Assert.IsType<WinState>(State(game));
             Assert.True(Get<bool>(State(game), "mGoodEnding"));
-            float top = 0;
-            RecordingPainter g = new RecordingPainter();
-            game.Paint(g, DT);
-            top = g.Texts[0].Pos.Y;
+            float top = Paint(game).Texts[0].Pos.Y;
             Frames(game, 30);
-            g = new RecordingPainter();
-            game.Paint(g, DT);
-            Assert.True(g.Texts[0].Pos.Y < top);
+            Assert.True(Paint(game).Texts[0].Pos.Y < top);
             Press(game, Key.Enter);
             Assert.IsType<TimeScreen>(State(game));
 
