@@ -12,6 +12,7 @@ namespace Tests.Engine
     <frame duration='1'/>
   </animation>
   <animation name='land' fps='10' loop='-1'><frame duration='1'/><frame duration='2'/></animation>
+  <animation name='none' fps='10' loop='-1'/>
 </animations>";
 
         private CharAnimationSet mSet;
@@ -57,6 +58,22 @@ namespace Tests.Engine
             Assert.Equal((1, true), (animator.FrameIndex, animator.IsNewFrame()));
             animator.Update(0.1f);
             Assert.Equal((0, true, false), (animator.FrameIndex, animator.IsNewFrame(), animator.IsEndOfPlaying));
+        }
+
+        [Fact]
+        public void TheAnimatorTakesNoAnimationOrAnEmptyOneAndStartsAgainAtTheFirstFrame()
+        {
+            CharAnimator animator = new CharAnimator();
+            animator.SetAnimAndPlay(mSet.GetAnim("land"));
+            animator.ChangeAnim(mSet.GetAnim("none"));
+            animator.Update(0.2f);
+            Assert.True(animator.IsEndOfPlaying);
+            animator.ChangeAnim(null);
+            animator.ChangeAnim(mSet.GetAnim("walk"));
+            Assert.Equal(0, animator.FrameIndex);
+            animator.SetAnimAndPlay(null);
+            animator.SetAnimAndPlay(mSet.GetAnim("none"));
+            Assert.Equal(-1, animator.FrameIndex);
         }
     }
 }

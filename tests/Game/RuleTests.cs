@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ParaParaParanoid;
 using SelbeVel.Gaming.Engines.Platforms;
@@ -62,6 +63,7 @@ namespace Tests.Game
             Assert.Equal((70f, false), (up.DestY, up.CollisionDetected));
             PhysicCollisionResult<uint> down = room.SupposeMove(box, new Vector2D(40, 70), new Vector2D(40, 90));
             Assert.Equal((80f, true), (down.DestY, down.CollisionDetected));
+            Assert.Throws<Exception>(() => room.ForcedPresition = 0);
         }
 
         [Fact]
@@ -131,6 +133,7 @@ namespace Tests.Game
             desc.LifeTime = 0.1f;
             desc.MaxParticles = 4;
             desc.ParticlesLifeVariation = 0;
+            desc.InitialWait = DT / 2;
             TinyEmitter emitter = new TinyEmitter(desc, Vector3D.Zero);
             int Drawn()
             {
@@ -139,12 +142,15 @@ namespace Tests.Game
                 return g.TransformedImages;
             }
             emitter.Update(DT);
+            emitter.Update(DT);
             Assert.Equal(1, Drawn());
             for (int i = 0; i < 6; i++)
             {
                 emitter.Update(DT);
             }
             Assert.Equal(4, Drawn());
+            emitter.EndEmission();
+            Assert.Equal((false, 4), (emitter.IsEnd, Drawn()));
             for (int i = 0; i < 60 && !emitter.IsEnd; i++)
             {
                 emitter.Update(DT);

@@ -86,7 +86,10 @@ namespace SelbeVel.Graphics.Animation
 		{
 			mTime = 0f;
 			mTotalTime = 0f;
-			SetFrame( 0 );
+			if ( mAnim != null && mAnim.Frames.Length > 0 )
+			{
+				SetFrame( 0 );
+			}
 			mPlaying = true;
 		}
 
@@ -125,15 +128,22 @@ namespace SelbeVel.Graphics.Animation
 			int num = mFrameIndex;
 			mPrevFrameIndex = -1;
 			mFrameIndex = -1;
+			if ( mAnim == null )
+			{
+				return;
+			}
 			SetAnimProperties();
-			// The current frame index is kept when switching animations, clamped to the last frame
+			// The current frame index is kept when switching animations, clamped to the frames
 			// of the new one. Only SetAnim resets to frame 0.
-			int num2 = Math.Min( num, mMaxFrame );
+			int num2 = Math.Max( Math.Min( num, mMaxFrame ), 0 );
 			if ( num2 != num )
 			{
 				num = num2;
 			}
-			SetFrame( num );
+			if ( mMaxFrame >= 0 )
+			{
+				SetFrame( num );
+			}
 		}
 
 		public void SetFrameIndex( int aFrameIndex )
@@ -172,7 +182,7 @@ namespace SelbeVel.Graphics.Animation
 			// IsNewFrame compares against the index before this update.
 			mPrevFrameIndex = mFrameIndex;
 
-			if ( mAnim == null || !mPlaying )
+			if ( mAnim == null || mAnim.Frames.Length == 0 || !mPlaying )
 			{
 				mIsEnd = true;
 				return;

@@ -37,7 +37,7 @@ namespace SelbeVel.Gaming.Engines.Platforms
 			}
 			set
 			{
-				if ( mForcedPresicion < 1 )
+				if ( value < 1 )
 				{
 					throw new Exception( "The forced presition must be greater than zero." );
 				}

@@ -1145,10 +1145,10 @@ namespace SelbeVel.Gaming.Systems.Particles
         /// </summary>
         public void EndEmission()
         {
-            // mEnd is only set once the initial wait has started counting. Before that,
-            // EndEmission only kills the base particle, and Update finishes the emitter once no
-            // owned particle is alive.
-            if (mInitialTime > 0)
+            // mEnd is only set while the initial wait is counting, before any particle spawns.
+            // Otherwise, EndEmission only kills the base particle, and Update finishes the
+            // emitter once no owned particle is alive.
+            if (mInitialTime > 0 && mInitialTime < mDesc.InitialWait)
                 mEnd = true;
             mBaseParticle.ForceKill();
         }
