@@ -27,12 +27,12 @@ namespace Tests.Game
             return Paint(aGame).Texts.Select(t => t.Text).ToList();
         }
 
-        private static Player PlayerOf(SimpleGame aGame)
+        public static Player PlayerOf(SimpleGame aGame)
         {
             return Get<Player>(State(aGame), "mPlayer");
         }
 
-        private static Player.PLAYER_STATE PlayerState(SimpleGame aGame)
+        public static Player.PLAYER_STATE PlayerState(SimpleGame aGame)
         {
             return Get<Player.PLAYER_STATE>(PlayerOf(aGame), "mState");
         }

@@ -71,7 +71,7 @@ namespace Tests.Game
         {
             SimpleGame game = Level(2, 30, "#S.................#", "#^##################", JobTests.FLOOR);
             Frames(game, 45);
-            Assert.True(Get<Player>(State(game), "mPlayer").Y < 100);
+            Assert.True(JobTests.PlayerOf(game).Y < 100);
 
             float[] walked = new float[3];
             string[] zones = { "#S.................#", "#S>>>>>>>>>>>>>>>>>#", "#S<<<<<<<<<<<<<<<<<#" };
@@ -80,7 +80,7 @@ namespace Tests.Game
                 game = Level(2, 30, zones[i], JobTests.FLOOR, JobTests.FLOOR);
                 Frames(game, 40);
                 Frames(game, 40, Key.Right);
-                walked[i] = Get<Player>(State(game), "mPlayer").X;
+                walked[i] = JobTests.PlayerOf(game).X;
             }
             Assert.True(walked[1] > walked[0] && walked[0] > walked[2]);
         }
@@ -91,8 +91,7 @@ namespace Tests.Game
             SimpleGame game = Level(2, 30, JobTests.START, JobTests.FLOOR, JobTests.FLOOR);
             Frames(game, 40);
             Press(game, Key.Space);
-            Player player = Get<Player>(State(game), "mPlayer");
-            for (int i = 0; i < 120 && Get<Player.PLAYER_STATE>(player, "mState") != Player.PLAYER_STATE.LAND; i++)
+            for (int i = 0; i < 120 && JobTests.PlayerState(game) != Player.PLAYER_STATE.LAND; i++)
             {
                 Frames(game, 1);
             }
