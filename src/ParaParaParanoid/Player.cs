@@ -84,18 +84,18 @@ namespace ParaParaParanoid
 
             // The tile sampled 8 pixels above the feet scales the whole frame's delta, so a speed
             // tile speeds up or slows animation, input forces and physics together.
-            Tile state = mTileRoomRef.GetAt(new SelbeVel.General.Vector2D(X, Y - 8));
-            if (state.IsSpeedTile)
+            Tile bodyTile = mTileRoomRef.GetAt(new Vector2D(X, Y - 8));
+            if (bodyTile.IsSpeedTile)
             {
-                aDelta *= state.VelValue;
+                aDelta *= bodyTile.VelValue;
             }
 
             mCharacterAnimator.Update(aDelta);
 
-            Tile state2 = mTileRoomRef.GetAt(new SelbeVel.General.Vector2D(X - 4, Y + 1));
+            Tile leftFootTile = mTileRoomRef.GetAt(new Vector2D(X - HALF_WIDTH, Y + 1));
             // Jump tiles are checked just below both bottom corners; touching either one launches
             // the player without any key press.
-            bool canJumpWall = state2.IsJump || mTileRoomRef.GetAt(new SelbeVel.General.Vector2D(X + 4, Y + 1)).IsJump;
+            bool canJumpWall = leftFootTile.IsJump || mTileRoomRef.GetAt(new Vector2D(X + HALF_WIDTH, Y + 1)).IsJump;
 
             // Each held frame adds 30 on the ground or 10 in the air, clamped to ±120; this is
             // applied per frame, not scaled by aDelta.
@@ -181,8 +181,8 @@ namespace ParaParaParanoid
 
             if (supposeResult.CollisionDetected)
             {
-                Coord3D collisionDirectio = supposeResult.CollisionDirection;
-                if (collisionDirectio.Y != 0)
+                Coord3D collisionDirection = supposeResult.CollisionDirection;
+                if (collisionDirection.Y != 0)
                 {
                     mJumpParticle.Vel = 0;
                 }
@@ -200,7 +200,7 @@ namespace ParaParaParanoid
             {
                 // Damage is tested at the feet point itself; once DYING, further hits are ignored
                 // so the dying setup is not repeated.
-                if (mTileRoomRef.GetAt(new SelbeVel.General.Vector2D(X, Y)).IsDamage)
+                if (mTileRoomRef.GetAt(new Vector2D(X, Y)).IsDamage)
                 {
                     SetState(PLAYER_STATE.DYING);
                 }
@@ -272,8 +272,8 @@ namespace ParaParaParanoid
                     Assets.SND_STEP.Play();
                     mCharacterAnimator.SetAnimAndPlay(Assets.PLAYER_ANIMS.GetAnim("land"));
 
-                    mStage.AddEmitter(new TinyEmitter(Assets.DUST_EFFECT, new Vector3D(X - 4, Y, 0), 0));
-                    mStage.AddEmitter(new TinyEmitter(Assets.DUST_EFFECT, new Vector3D(X + 4, Y, 0), 0));
+                    mStage.AddEmitter(new TinyEmitter(Assets.DUST_EFFECT, new Vector3D(X - HALF_WIDTH, Y, 0), 0));
+                    mStage.AddEmitter(new TinyEmitter(Assets.DUST_EFFECT, new Vector3D(X + HALF_WIDTH, Y, 0), 0));
 
                     break;
 
@@ -382,8 +382,8 @@ namespace ParaParaParanoid
                         mJumpParticle.Vel = -180;
 
                         SetState(PLAYER_STATE.AIR);
-                        mStage.AddEmitter(new TinyEmitter(Assets.DUST_EFFECT, new Vector3D(X - 4, Y, 0), 0) { Vel = new Vector3D(0, -160, 0) });
-                        mStage.AddEmitter(new TinyEmitter(Assets.DUST_EFFECT, new Vector3D(X + 4, Y, 0), 0) { Vel = new Vector3D(0, -160, 0) });
+                        mStage.AddEmitter(new TinyEmitter(Assets.DUST_EFFECT, new Vector3D(X - HALF_WIDTH, Y, 0), 0) { Vel = new Vector3D(0, -160, 0) });
+                        mStage.AddEmitter(new TinyEmitter(Assets.DUST_EFFECT, new Vector3D(X + HALF_WIDTH, Y, 0), 0) { Vel = new Vector3D(0, -160, 0) });
                         return;
                     }
                     break;
