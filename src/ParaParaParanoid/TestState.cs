@@ -97,41 +97,41 @@ namespace ParaParaParanoid
 			TileMap.TileLayer layer = mTestMap.GetTileLayerByName("map");
 			mTileRoom = new BasicTileRoom<IBasicBounds2D, Tile, uint> (mTestMap.GridSize.X, mTestMap.GridSize.Y, 16, 16, Tile.VOID);
 			
-			for(int a = 0; a < mTestMap.GridSize.Y; a++)
+			for(int y = 0; y < mTestMap.GridSize.Y; y++)
 			{
-				for(int b = 0; b < mTestMap.GridSize.X; b++)
+				for(int x = 0; x < mTestMap.GridSize.X; x++)
 				{
 					// Later property checks overwrite earlier ones, so a tile with several
 					// properties ends up with the last matching kind, with damage taking
 					// precedence over all.
-					TileData tileData = mTestMap.Tiles[layer.GetTileAt(b, a).Id];
+					TileData tileData = mTestMap.Tiles[layer.GetTileAt(x, y).Id];
 					if(tileData != null)
 					{
 						if(tileData.Properties.ContainsKey("solid"))
 						{
-							mTileRoom.ModifyTileAt(b, a, Tile.SOLID);
+							mTileRoom.ModifyTileAt(x, y, Tile.SOLID);
 						}
 						
 						if(tileData.Properties.ContainsKey("solidFromUp"))
 						{
-							mTileRoom.ModifyTileAt(b, a, Tile.PLATFORM);
+							mTileRoom.ModifyTileAt(x, y, Tile.PLATFORM);
 						}
 						
 						if(tileData.Properties.ContainsKey("jump"))
 						{
-							mTileRoom.ModifyTileAt(b, a, Tile.JUMP);
+							mTileRoom.ModifyTileAt(x, y, Tile.JUMP);
 						}
 						
 						if(tileData.Properties.ContainsKey("speedValue"))
 						{
 							// Parsed with the invariant culture so a value like "1.5" reads the
 							// same on any system locale; a malformed value throws.
-							mTileRoom.ModifyTileAt(b, a, Tile.GetSpeedTile(float.Parse(tileData.Properties["speedValue"], System.Globalization.CultureInfo.InvariantCulture)));
+							mTileRoom.ModifyTileAt(x, y, Tile.GetSpeedTile(float.Parse(tileData.Properties["speedValue"], System.Globalization.CultureInfo.InvariantCulture)));
 						}
 						
 						if(tileData.Properties.ContainsKey("damage"))
 						{
-							mTileRoom.ModifyTileAt(b, a, Tile.DAMAGE);
+							mTileRoom.ModifyTileAt(x, y, Tile.DAMAGE);
 						}
 					}
 				}
@@ -362,17 +362,16 @@ namespace ParaParaParanoid
 			
 			mTestMap.PaintLayer(g, mTestMap.GetTileLayerByName("map"), 0, 0, new SelbeVel.General.Rectangle((int)mScrollPos.X, (int)mScrollPos.Y, App.Display.MainSurface.Width, App.Display.MainSurface.Height));
 			
-			bool reveileLastItem = mNextItem >= mItemPositions.Count;
+			bool revealLastItem = mNextItem >= mItemPositions.Count;
 			
 			foreach(AfterImage image in mDrawAfterImages)
 			{
-				AfterImage afterImage = image;
-				if(reveileLastItem && afterImage.IsGood)
+				if(revealLastItem && image.IsGood)
 				{
-					g.DrawStarPoligon(afterImage.Pos.X - mScrollPos.X, afterImage.Pos.Y - 8 - mScrollPos.Y, 18 + MathBasics.Sin(mTime * 4) * 4, 5,  
+					g.DrawStarPoligon(image.Pos.X - mScrollPos.X, image.Pos.Y - 8 - mScrollPos.Y, 18 + MathBasics.Sin(mTime * 4) * 4, 5,  
 				                 mTime * 8, Palette.YELLOW, 0.5f);
 				}
-				afterImage.Draw(g, (int)mScrollPos.X, (int)mScrollPos.Y, reveileLastItem);
+				image.Draw(g, (int)mScrollPos.X, (int)mScrollPos.Y, revealLastItem);
 			}
 			
 			mPlayer.Draw(g, (int)mScrollPos.X, (int)mScrollPos.Y);
