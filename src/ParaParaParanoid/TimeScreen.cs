@@ -35,17 +35,17 @@ namespace ParaParaParanoid
         {
             const int YS = 200;
 
-            var col = Palette.CreateColor(mTime / 2, 0.75f, 0.05f);
-            g.DrawRectangle(App.Display.MainSurface.GetBitmap().FullRect, col);
+            var backCol = Palette.CreateColor(mTime / 2, 0.75f, 0.05f);
+            g.DrawRectangle(App.Display.MainSurface.GetBitmap().FullRect, backCol);
             mCharAnimator.CurrentFrame.DrawSingle(g, (int)mSideX, YS, mMovementDir, 1, Palette.WHITE, 1, "Character", Assets.PLAYER_IMAGES);
             mCharAnimator.CurrentFrame.DrawSingle(g, (int)(mSideX - mMovementDir * 32), YS, mMovementDir, 1, Palette.WHITE, 1, "Character", Assets.PLAYER_EVIL_IMAGES);
             mCharAnimator.CurrentFrame.DrawSingle(g, (int)(mSideX - mMovementDir * 64), YS, mMovementDir, 1, Palette.WHITE, 1, "Character", Assets.PLAYER_EVIL_IMAGES);
 
 
-            var col2 = Palette.CreateColor(mTime, 1, 0.2f);
-            var col3 = Palette.CreateColor(mTime, 1, 1);
+            var shadowCol = Palette.CreateColor(mTime, 1, 0.2f);
+            var frontCol = Palette.CreateColor(mTime, 1, 1);
 
-            g.DrawTextExt("YOUR TIMES", Program.FNT_SMALL, new SelbeVel.General.Vector2D(68 + 8, 16 + 8), 0, 0, 2, 4, col2, 1, 6, 0,
+            g.DrawTextExt("YOUR TIMES", Program.FNT_SMALL, new SelbeVel.General.Vector2D(68 + 8, 16 + 8), 0, 0, 2, 4, shadowCol, 1, 6, 0,
                 Cos, 16, mTime * 3, 0,
                 Cos, 8, mTime * 1, 0,
                 Sin, 0.1f, mTime * 4, 0,
@@ -53,7 +53,7 @@ namespace ParaParaParanoid
                 Sin, 0.25f, mTime * 2, 0,
                 One, 1, 0, 0
                 );
-            g.DrawTextExt("YOUR TIMES", Program.FNT_SMALL, new SelbeVel.General.Vector2D(68, 16), 0, 0, 2, 4, col3, 1, 6, 0,
+            g.DrawTextExt("YOUR TIMES", Program.FNT_SMALL, new SelbeVel.General.Vector2D(68, 16), 0, 0, 2, 4, frontCol, 1, 6, 0,
                 Cos, 16, mTime * 3, 0,
                 Cos, 8, mTime * 1, 0,
                 Sin, 0.1f, mTime * 4, 0,

@@ -37,8 +37,8 @@ namespace ParaParaParanoid
         {
             const int YS = 200;
 
-            var col = Palette.CreateColor(mTime / 2, 0.75f, 0.05f);
-            g.DrawRectangle(App.Display.MainSurface.GetBitmap().FullRect, col);
+            var backCol = Palette.CreateColor(mTime / 2, 0.75f, 0.05f);
+            g.DrawRectangle(App.Display.MainSurface.GetBitmap().FullRect, backCol);
             mCharAnimator.CurrentFrame.DrawSingle(g, (int)mSideX, YS, mMovementDir, 1, Palette.WHITE, 1, "Character", Assets.PLAYER_IMAGES);
             // Pursuers trail 32 and 64 pixels behind on the side opposite the facing direction, so
             // they follow correctly both ways.
@@ -46,12 +46,12 @@ namespace ParaParaParanoid
             mCharAnimator.CurrentFrame.DrawSingle(g, (int)(mSideX - mMovementDir * 64), YS, mMovementDir, 1, Palette.WHITE, 1, "Character", Assets.PLAYER_EVIL_IMAGES);
 
 
-            var col2 = Palette.CreateColor(mTime, 1, 0.2f);
-            var col3 = Palette.CreateColor(mTime, 1, 1);
+            var shadowCol = Palette.CreateColor(mTime, 1, 0.2f);
+            var frontCol = Palette.CreateColor(mTime, 1, 1);
 
             // Each title line is drawn twice, a dim copy offset 8 pixels down-right behind a
             // bright copy, to form a shadow.
-            g.DrawTextExt("PRESS ENTER NOOOOW!", Program.FNT_SMALL, new SelbeVel.General.Vector2D(23, 128), 0, 0, 2, 3, col2, 1, 6, 0,
+            g.DrawTextExt("PRESS ENTER NOOOOW!", Program.FNT_SMALL, new SelbeVel.General.Vector2D(23, 128), 0, 0, 2, 3, shadowCol, 1, 6, 0,
                 Cos, 16, mTime * 2, 0,
                 Cos, 8, mTime / 2, 0,
                 Sin, 0.5f, mTime, 0,
@@ -59,7 +59,7 @@ namespace ParaParaParanoid
                 Sin, 0.25f, mTime / 2, 0,
                 One, 1, 0, 0
                 );
-            g.DrawTextExt("PRESS ENTER NOOOOW!", Program.FNT_SMALL, new SelbeVel.General.Vector2D(23 - 8, 128 - 8), 0, 0, 2, 3, col3, 1, 6, 0,
+            g.DrawTextExt("PRESS ENTER NOOOOW!", Program.FNT_SMALL, new SelbeVel.General.Vector2D(23 - 8, 128 - 8), 0, 0, 2, 3, frontCol, 1, 6, 0,
                 Cos, 16, mTime * 2, 0,
                 Cos, 8, mTime / 2, 0,
                 Sin, 0.5f, mTime, 0,
@@ -70,7 +70,7 @@ namespace ParaParaParanoid
 
 
            
-            g.DrawTextExt("PARA PARA PARANOID", Program.FNT_SMALL, new SelbeVel.General.Vector2D(23, 48), 0, 0, 2, 4, col2, 1, 6, 0,
+            g.DrawTextExt("PARA PARA PARANOID", Program.FNT_SMALL, new SelbeVel.General.Vector2D(23, 48), 0, 0, 2, 4, shadowCol, 1, 6, 0,
                 Cos, 16, mTime*3, 0,
                 Cos, 8, mTime*1, 0,
                 Sin, 0.1f, mTime*4, 0,
@@ -78,7 +78,7 @@ namespace ParaParaParanoid
                 Sin, 0.25f, mTime*2, 0,
                 One, 1, 0, 0
                 );
-            g.DrawTextExt("PARA PARA PARANOID", Program.FNT_SMALL, new SelbeVel.General.Vector2D(23 - 8, 48 - 8), 0, 0, 2, 4, col3, 1, 6, 0,
+            g.DrawTextExt("PARA PARA PARANOID", Program.FNT_SMALL, new SelbeVel.General.Vector2D(23 - 8, 48 - 8), 0, 0, 2, 4, frontCol, 1, 6, 0,
                 Cos, 16, mTime * 3, 0,
                 Cos, 8, mTime * 1, 0,
                 Sin, 0.1f, mTime * 4, 0,
