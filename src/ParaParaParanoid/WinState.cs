@@ -94,7 +94,7 @@ namespace ParaParaParanoid
             mTime += aDelta;
 
             // Both endings time out after 28 seconds, or Enter skips to the times list.
-            if (mTime > (mGoodEnding ? 28 : 28) || Keyboard.IsPressed(Key.Enter))
+            if (mTime > 28 || Keyboard.IsPressed(Key.Enter))
             {
                 SimpleGame.Inst.StateManager.SetNextState(new TimeScreen());
             }
