@@ -125,7 +125,7 @@ namespace SelbeVel.Graphics.Animation
 			}
 
 			mAnim = aAnim;
-			int num = mFrameIndex;
+			int oldFrameIndex = mFrameIndex;
 			mPrevFrameIndex = -1;
 			mFrameIndex = -1;
 			if ( mAnim == null )
@@ -135,14 +135,10 @@ namespace SelbeVel.Graphics.Animation
 			SetAnimProperties();
 			// The current frame index is kept when switching animations, clamped to the frames
 			// of the new one. Only SetAnim resets to frame 0.
-			int num2 = Math.Max( Math.Min( num, mMaxFrame ), 0 );
-			if ( num2 != num )
-			{
-				num = num2;
-			}
+			int frameIndex = Math.Max( Math.Min( oldFrameIndex, mMaxFrame ), 0 );
 			if ( mMaxFrame >= 0 )
 			{
-				SetFrame( num );
+				SetFrame( frameIndex );
 			}
 		}
 
@@ -162,7 +158,7 @@ namespace SelbeVel.Graphics.Animation
 		private void SetAnimProperties()
 		{
 			// Fps must not be 0.
-			mFrameRate = 1f / ( float )mAnim.Fps;
+			mFrameRate = 1f / mAnim.Fps;
 			mMaxFrame = mAnim.Frames.Length - 1;
 
 			if ( mAnim.LoopIndex >= 0 )
@@ -305,12 +301,12 @@ namespace SelbeVel.Graphics.Animation
 		private void SetFrame( int aFrameIndex )
 		{
 			mIsEnd = false;
-			int num = mFrameIndex;
+			int oldFrameIndex = mFrameIndex;
 			mFrameIndex = aFrameIndex;
 			SetFrameProperties();
 			// Frame events are raised only when the index actually changes. Setting the same frame
 			// again refreshes its duration but raises nothing.
-			if ( num != mFrameIndex )
+			if ( oldFrameIndex != mFrameIndex )
 			{
 				GenerateNewFrameEvents();
 			}
