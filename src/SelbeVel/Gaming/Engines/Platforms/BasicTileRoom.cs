@@ -191,17 +191,17 @@ namespace SelbeVel.Gaming.Engines.Platforms
 		private void HorizontalCheck( ref float x, ref float y, ref PhysicCollisionResult<T_COLLISION_INFO> ret, Rectangle rh, Rectangle rv, int hDirLeft, int hDirRight, float xDest, OBJ aObj )
 		{
 			x = xDest;
-			int num = this.CheckHWalls( aObj, ( int )x, ( int )y, hDirLeft, hDirRight );
-			if ( num != 0 )
+			int hWall = this.CheckHWalls( aObj, ( int )x, ( int )y, hDirLeft, hDirRight );
+			if ( hWall != 0 )
 			{
 				ret.CollisionDetected = true;
-				if ( num == -1 )
+				if ( hWall == -1 )
 				{
 					// The left edge is pushed to the start of the next tile column. For example,
 					// with TileWidth 16, left offset 2 and xDest 30, the result is x = (32/16 +
 					// 1)*16 - 2 = 46. The correction is only kept when it moves the object in the
 					// blocking direction.
-					x = ( float )( ( ( int )xDest + rh.Left ) / TileWidth + 1 ) * TileWidth - aObj.RectForH.Left;
+					x = ( ( ( int )xDest + rh.Left ) / TileWidth + 1 ) * TileWidth - aObj.RectForH.Left;
 					if ( x <= xDest )
 					{
 						x = xDest;
@@ -216,7 +216,7 @@ namespace SelbeVel.Gaming.Engines.Platforms
 					// The right edge is placed one pixel before the tile column it hit. For
 					// example, with TileWidth 16, right offset 10 and xDest 30, the result is x =
 					// (40/16)*16 - 10 - 1 = 21.
-					x = ( float )( ( ( int )xDest + rh.Right ) / TileWidth * TileWidth - aObj.RectForH.Right - 1 );
+					x = ( ( int )xDest + rh.Right ) / TileWidth * TileWidth - aObj.RectForH.Right - 1;
 					if ( x >= xDest )
 					{
 						x = xDest;
@@ -229,18 +229,18 @@ namespace SelbeVel.Gaming.Engines.Platforms
 			}
 			// Directions of 0 turn off the one-way tiles here, so only fully solid tiles push on Y
 			// after the X move.
-			int num2 = this.CheckVWalls( aObj, ( int )x, ( int )y, 0, 0 );
-			if ( num2 != 0 )
+			int vWall = this.CheckVWalls( aObj, ( int )x, ( int )y, 0, 0 );
+			if ( vWall != 0 )
 			{
 				ret.CollisionDetected = true;
-				if ( num2 == -1 )
+				if ( vWall == -1 )
 				{
-					y = ( float )( ( int )( ( int )y + rv.Top ) / TileHeight + 1 ) * TileHeight - aObj.RectForV.Top;
+					y = ( ( ( int )y + rv.Top ) / TileHeight + 1 ) * TileHeight - aObj.RectForV.Top;
 					ret.CollisionDirection = new Coord3D( ret.CollisionDirection.X, -1, ret.CollisionDirection.Z );
 				}
 				else
 				{
-					y = ( float )( ( int )( ( int )y + rv.Bottom ) / TileHeight * TileHeight - aObj.RectForV.Bottom - 1 );
+					y = ( ( int )y + rv.Bottom ) / TileHeight * TileHeight - aObj.RectForV.Bottom - 1;
 					ret.CollisionDirection = new Coord3D( ret.CollisionDirection.X, 1, ret.CollisionDirection.Z );
 				}
 			}
@@ -249,13 +249,13 @@ namespace SelbeVel.Gaming.Engines.Platforms
 		private void VerticalCheck( ref float x, ref float y, ref PhysicCollisionResult<T_COLLISION_INFO> ret, Rectangle rh, Rectangle rv, int vDirTop, int vDirBottom, float yDest, OBJ aObj )
 		{
 			y = yDest;
-			int num = this.CheckVWalls( aObj, ( int )x, ( int )y, vDirTop, vDirBottom );
-			if ( num != 0 )
+			int vWall = this.CheckVWalls( aObj, ( int )x, ( int )y, vDirTop, vDirBottom );
+			if ( vWall != 0 )
 			{
 				ret.CollisionDetected = true;
-				if ( num == -1 )
+				if ( vWall == -1 )
 				{
-					y = ( float )( ( ( int )yDest + rv.Top ) / TileHeight + 1 ) * TileHeight - aObj.RectForV.Top;
+					y = ( ( ( int )yDest + rv.Top ) / TileHeight + 1 ) * TileHeight - aObj.RectForV.Top;
 					if ( y <= yDest )
 					{
 						y = yDest;
@@ -267,7 +267,7 @@ namespace SelbeVel.Gaming.Engines.Platforms
 				}
 				else
 				{
-					y = ( float )( ( ( int )yDest + rv.Bottom ) / TileHeight * TileHeight - aObj.RectForV.Bottom - 1 );
+					y = ( ( int )yDest + rv.Bottom ) / TileHeight * TileHeight - aObj.RectForV.Bottom - 1;
 					if ( y >= yDest )
 					{
 						y = yDest;
@@ -280,18 +280,18 @@ namespace SelbeVel.Gaming.Engines.Platforms
 			}
 			// Directions of 0 turn off the one-way tiles here, so only fully solid tiles push on X
 			// after the Y move.
-			int num2 = this.CheckHWalls( aObj, ( int )x, ( int )y, 0, 0 );
-			if ( num2 != 0 )
+			int hWall = this.CheckHWalls( aObj, ( int )x, ( int )y, 0, 0 );
+			if ( hWall != 0 )
 			{
 				ret.CollisionDetected = true;
-				if ( num2 == -1 )
+				if ( hWall == -1 )
 				{
-          x = ( float )( ( ( int )x + rh.Left ) / TileWidth + 1 ) * TileWidth - aObj.RectForH.Left;
+          x = ( ( ( int )x + rh.Left ) / TileWidth + 1 ) * TileWidth - aObj.RectForH.Left;
 					ret.CollisionDirection = new Coord3D( -1, ret.CollisionDirection.Y, ret.CollisionDirection.Z );
 				}
 				else
 				{
-          x = ( float )( ( ( int )x + rh.Right ) / TileWidth * TileWidth - aObj.RectForH.Right - 1 );
+          x = ( ( int )x + rh.Right ) / TileWidth * TileWidth - aObj.RectForH.Right - 1;
 					ret.CollisionDirection = new Coord3D( 1, ret.CollisionDirection.Y, ret.CollisionDirection.Z );
 				}
 			}
@@ -333,8 +333,8 @@ namespace SelbeVel.Gaming.Engines.Platforms
 		/// </summary>
 		private bool IsHWallInSolidTile( int aTileDir, int aSide, int aX, int aTop, int aDown )
 		{
-			IEnumerable<TILE_DATA> at = this.GetTilesAtVLine( aX, aTop, aDown );
-			return Helper.EnumerableContainsAny( at, new Func<TILE_DATA, bool>( this.IsTileSolid ) ) || ( aTileDir == -1 && aSide == -1 && Helper.EnumerableContainsAny( at, new Func<TILE_DATA, bool>( this.IsTileSolidFromRight ) ) ) || ( aTileDir == 1 && aSide == 1 && Helper.EnumerableContainsAny( at, new Func<TILE_DATA, bool>( this.IsTileSolidFromLeft ) ) );
+			IEnumerable<TILE_DATA> tiles = this.GetTilesAtVLine( aX, aTop, aDown );
+			return Helper.EnumerableContainsAny( tiles, IsTileSolid ) || ( aTileDir == -1 && aSide == -1 && Helper.EnumerableContainsAny( tiles, IsTileSolidFromRight ) ) || ( aTileDir == 1 && aSide == 1 && Helper.EnumerableContainsAny( tiles, IsTileSolidFromLeft ) );
 		}
 
 		/// <summary>
@@ -344,8 +344,8 @@ namespace SelbeVel.Gaming.Engines.Platforms
 		/// </summary>
 		private bool IsVWallInSolidTile( int aTileDir, int aSide, int aY, int aLeft, int aRight )
 		{
-			IEnumerable<TILE_DATA> ah = this.GetTilesAtHLine( aY, aLeft, aRight );
-			return Helper.EnumerableContainsAny<TILE_DATA>( ah, new Func<TILE_DATA, bool>( this.IsTileSolid ) ) || ( aTileDir == -1 && aSide == -1 && Helper.EnumerableContainsAny<TILE_DATA>( ah, new Func<TILE_DATA, bool>( this.IsTileSolidFromDown ) ) ) || ( aTileDir == 1 && aSide == 1 && Helper.EnumerableContainsAny<TILE_DATA>( ah, new Func<TILE_DATA, bool>( this.IsTileSolidFromUp ) ) );
+			IEnumerable<TILE_DATA> tiles = this.GetTilesAtHLine( aY, aLeft, aRight );
+			return Helper.EnumerableContainsAny( tiles, IsTileSolid ) || ( aTileDir == -1 && aSide == -1 && Helper.EnumerableContainsAny( tiles, IsTileSolidFromDown ) ) || ( aTileDir == 1 && aSide == 1 && Helper.EnumerableContainsAny( tiles, IsTileSolidFromUp ) );
 		}
 
 		/// <summary>
@@ -357,36 +357,36 @@ namespace SelbeVel.Gaming.Engines.Platforms
 		{
 			int eX = Math.Min( aObj.RectForH.Left, aObj.RectForV.Left );
 			int eY = Math.Min( aObj.RectForH.Top, aObj.RectForV.Top );
-			int mW = Math.Max( aObj.RectForH.Right, aObj.RectForV.Right ) - eX;
-			int mH = Math.Max( aObj.RectForH.Bottom, aObj.RectForV.Bottom ) - eY;
+			int width = Math.Max( aObj.RectForH.Right, aObj.RectForV.Right ) - eX;
+			int height = Math.Max( aObj.RectForH.Bottom, aObj.RectForV.Bottom ) - eY;
 			eY = 0;
-			while ( eY < mH )
+			while ( eY < height )
 			{
 				eX = 0;
-				while ( eX < mW )
+				while ( eX < width )
 				{
 					yield return GetAt( new Vector2D( aPosition.X + eX, aPosition.Y + eY ) );
 					eX += TileWidth;
 				}
-				if ( eX >= mW )
+				if ( eX >= width )
 				{
-					eX = mW;
+					eX = width;
 					yield return GetAt( new Vector2D( aPosition.X + eX, aPosition.Y + eY ) );
 				}
 				eY += TileHeight;
 			}
-			if ( eY >= mH )
+			if ( eY >= height )
 			{
-				eY = mH;
+				eY = height;
 				eX = 0;
-				while ( eX < mW )
+				while ( eX < width )
 				{
 					yield return GetAt( new Vector2D( aPosition.X + eX, aPosition.Y + eY ) );
 					eX += TileWidth;
 				}
-				if ( eX >= mW )
+				if ( eX >= width )
 				{
-					eX = mW;
+					eX = width;
 					yield return GetAt( new Vector2D( aPosition.X + eX, aPosition.Y + eY ) );
 				}
 			}
