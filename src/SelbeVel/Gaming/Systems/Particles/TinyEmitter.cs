@@ -1297,9 +1297,9 @@ namespace SelbeVel.Gaming.Systems.Particles
                     // applied before the particle's own update.
                     if (mOwnedParticles[i].RandomMotion != 0)
                     {
-                        float vRigTemp = Rnd.Inst.GetFloat(mDesc.ParticlesRandomMotionScale
+                        float vRandomForceTemp = Rnd.Inst.GetFloat(mDesc.ParticlesRandomMotionScale
                             * mDesc.ParticlesRandomMotionFunc(mOwnedParticles[i].Life) * mOwnedParticles[i].RandomMotion);
-                        Vector2D vTemp = Vector2D.CreateByAngle(Rnd.Inst.GetFloat(MathBasics.PI2)) * vRigTemp;
+                        Vector2D vTemp = Vector2D.CreateByAngle(Rnd.Inst.GetFloat(MathBasics.PI2)) * vRandomForceTemp;
 
                         mOwnedParticles[i].ApplyForce(new Vector3D(vTemp.X, vTemp.Y, 0));
                     }
@@ -1348,7 +1348,7 @@ namespace SelbeVel.Gaming.Systems.Particles
                         float vScaleYTemp = mDesc.ParticlesScaleYBase
                             + (Rnd.Inst.GetFloat(mDesc.ParticlesScaleYVariation) - mDesc.ParticlesScaleYVariation / 2);
 
-                        float vRigMotionTemp = mDesc.ParticlesRandomMotionBase
+                        float vRandomMotionTemp = mDesc.ParticlesRandomMotionBase
                             + (Rnd.Inst.GetFloat(mDesc.ParticlesRandomMotionVariation) - mDesc.ParticlesRandomMotionVariation / 2);
 
                         float vFrictionTemp = mDesc.ParticlesFrictionBase
@@ -1432,7 +1432,7 @@ namespace SelbeVel.Gaming.Systems.Particles
                         + Rnd.Inst.GetFloat(mDesc.EmissionRotationVariation) - mDesc.EmissionRotationVariation / 2,
 
                             vSpinTemp,
-                            vRigMotionTemp,
+                            vRandomMotionTemp,
                             vFrictionTemp,
 
                             1,
