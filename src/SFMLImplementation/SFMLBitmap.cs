@@ -41,7 +41,7 @@ namespace SFMLImplementation
             mImage = new Image(aImageFile);
             ResourceReminder.RegisterResourceUsage(TYPE, info);
         }
-        #region SFMLBitmap Members
+        #region IBitmap Members
 
         public int Width
         {
